@@ -54,7 +54,7 @@ namespace CalsaLio.Analytics.Models
 		}
 		private void OnIOSRestoreCompleted(ProductInfo productInfo)
 		{
-			OnIOSRestoreEvent("restore_ios_iap_completed");
+			OnIOSRestoreEvent("restore_ios_iap_completed", productInfo);
 			IsPurchaseRestored = true;
 		}
 		/// <summary>

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using CalsaLio.API;
-using CalsaLio.API.Model;
 using CalsaLio.Utils;
 using TowerBloxx.Scripts.Config;
 using TowerBloxx.Scripts.Gameplay.Arm;

@@ -1,5 +1,4 @@
 using System;
-using CalsaLio.SO;
 using UnityEngine;
 
 namespace TowerBloxx.Scripts.Utils

@@ -29,15 +29,12 @@ namespace TowerBloxx.Scripts.Utils
 				transform.DOScale(Vector3.one, 0.2f).SetEase(Ease.InSine);
 				blocksToNextLevel = LevelController.Instance.GetBlocksNumberForCurrentLevel();
 				slider = GetComponent<Slider>();
+				GameEvents.OnBlockFall += UpdateProgress;
 			}
 			else
 			{
 				gameObject.SetActive(false);
 			}
-
-			// Subscribed even when levels are disabled and the object is inactive. In that case
-			// slider is never set.
-			GameEvents.OnBlockFall += UpdateProgress;
 		}
 
 		private void OnDestroy()

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using CalsaLio.API;
-using CalsaLio.Extensions;
-using CalsaLio.SO;
 using TMPro;
 using TowerBloxx.Scripts.Controllers;
 using TowerBloxx.Scripts.Gameplay;
@@ -75,7 +73,7 @@ namespace TowerBloxx.Scripts.Utils
 			currentScore = 0;
 		}
 		
-		public void Add(int value)
+		public void Add(int value = 1)
 		{
 			// Points scored before the start or after game over are dropped.
 			if (GameController.Instance.IsGameStarted && !GameController.Instance.IsGameOver)
@@ -148,7 +146,7 @@ namespace TowerBloxx.Scripts.Utils
                     
 					break;
 				}
-				else if (totalBlocks < score)
+				else if (totalBlocks <= score)
 				{
 					var config = LevelController.Instance.StageData[i];
 							
@@ -189,8 +187,7 @@ namespace TowerBloxx.Scripts.Utils
 			else
 			{
 				startPosition = -4.15f;
-				// In endless mode bestScore is not read from the save here, so it keeps whatever
-				// value it already had.
+				bestScore = HApi.Gameplay.GetBestScore();
 				bestScoreStartPosition = GetPositionForScore(bestScore, startPosition);
 				SetAverage();
 			}

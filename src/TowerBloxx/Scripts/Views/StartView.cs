@@ -1,5 +1,4 @@
 using DG.Tweening;
-using CalsaLio.SO;
 using TMPro;
 using TowerBloxx.Scripts.Controllers;
 using TowerBloxx.Scripts.Gameplay;

@@ -1,0 +1,11 @@
+using strange.extensions.mediation.impl;
+
+namespace CalsaLio.Leaderboards
+{
+	/// <summary>
+	/// The leaderboard window.
+	/// </summary>
+	public class LeaderboardWindow : View
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using strange.extensions.mediation.impl;
+
+namespace CalsaLio.Quit
+{
+	/// <summary>
+	/// The exit prompt window.
+	/// </summary>
+	public class QuitWindow : View
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using strange.extensions.mediation.impl;
+
+namespace CalsaLio.Settings
+{
+	/// <summary>
+	/// The settings window.
+	/// </summary>
+	public class SettingsWindow : View
+	{
+	}
+}
