@@ -14,17 +14,17 @@ namespace TowerBloxx.Scripts.Config
 		{
 			new StageSettings
 			{
-				BlocksInStage = 3, PerfectThreshold = 0.25f, MaxBlocksInTower = 5, HookSpeed = 2f, HookAngle = 8f,
+				BlocksInStage = 3, PerfectThreshold = 0.25f, MaxBlocksInTower = 5, HookSpeed = 2f, HookAngle = 15f,
 				HookMovementSpeed = 1f, HookMovementRadius = 0.6f, ArmsThreshold = 2, ArmsEnabled = true
 			},
 			new StageSettings
 			{
-				BlocksInStage = 4, PerfectThreshold = 0.2f, MaxBlocksInTower = 6, HookSpeed = 2.5f, HookAngle = 10f,
+				BlocksInStage = 4, PerfectThreshold = 0.2f, MaxBlocksInTower = 6, HookSpeed = 2.5f, HookAngle = 18f,
 				HookMovementSpeed = 1.3f, HookMovementRadius = 0.8f, ArmsThreshold = 3, ArmsEnabled = true
 			},
 			new StageSettings
 			{
-				BlocksInStage = 5, PerfectThreshold = 0.15f, MaxBlocksInTower = 7, HookSpeed = 3f, HookAngle = 12f,
+				BlocksInStage = 5, PerfectThreshold = 0.15f, MaxBlocksInTower = 7, HookSpeed = 3f, HookAngle = 20f,
 				HookMovementSpeed = 1.6f, HookMovementRadius = 1f, ArmsThreshold = 3, ArmsEnabled = false
 			}
 		};
