@@ -126,9 +126,9 @@ namespace Example
 			bool ready = Host.RunUntil(() =>
 			{
 				Block block = UnityEngine.Object.FindObjectOfType<Hook>()?.GetComponentInChildren<Block>();
-				float threshold = LevelController.Instance.GetSettingsForCurrentStage().PerfectThreshold;
 				return block != null && block.State == Block.BlockState.Idle && Time.timeScale > 0
-				       && Mathf.Abs(block.transform.position.x - Block.TowerObject.GetLastBlockCenter()) < threshold / 2;
+				       && Mathf.Abs(block.transform.position.x - Block.TowerObject.GetLastBlockCenter())
+				       < LevelController.Instance.GetSettingsForCurrentStage().PerfectThreshold / 2;
 			}, 30);
 			if (!ready)
 			{
