@@ -118,7 +118,6 @@ namespace CalsaLio.Strange
 			context.mediationBinder.Bind<SkipContinueButton>().To<SkipContinueAnalyticsMediator>();
 			context.mediationBinder.Bind<TermsUpdateWindow>().To<TermsUpdateWindowAnalyticsMediator>();
 
-			binder.Inject(Store);
 			HApi.Gameplay = binder.GetInstance<GameplayApi>();
 			HApi.Utils = binder.GetInstance<UtilsApi>();
 			HApi.Development = binder.GetInstance<DevelopmentApi>();
@@ -130,6 +129,7 @@ namespace CalsaLio.Strange
 			binder.GetInstance<HighScoreAnalyticsModel>().Init();
 			binder.GetInstance<IOSRestoreAnalyticsModel>().Init();
 			binder.GetInstance<LaunchAnalyticsModel>().Init();
+			binder.Inject(Store);
 		}
 	}
 }
