@@ -64,6 +64,7 @@ namespace Tests
 				int score = Score.Instance.CurrentScore;
 				Run("aim");
 				Assert.True(Host.RunUntil(() => Score.Instance.CurrentScore > score, 5));
+				Assert.Empty(Host.Errors);
 			}
 		}
 

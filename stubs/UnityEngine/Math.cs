@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
-		public static Vector3 up => new Vector3(0, 1, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -33,7 +32,6 @@ namespace UnityEngine
 		public override bool Equals(object other) => other is Vector3 v && this == v;
 		public override int GetHashCode() => (x, y, z).GetHashCode();
 
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
@@ -89,8 +87,6 @@ namespace UnityEngine
 			return new Quaternion(0, 0, (float)Math.Sin(half), (float)Math.Cos(half));
 		}
 
-		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
-
 		public static Vector3 operator *(Quaternion q, Vector3 v)
 		{
 			float a = q.ZAngle * Mathf.Deg2Rad, c = (float)Math.Cos(a), s = (float)Math.Sin(a);
@@ -128,8 +124,6 @@ namespace UnityEngine
 		public static Color white => new Color(1, 1, 1);
 		public static Color black => new Color(0, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color red => new Color(1, 0, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public override string ToString() => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
 	}
 
