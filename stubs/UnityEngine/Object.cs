@@ -35,8 +35,6 @@ namespace UnityEngine
 
 		public override string ToString() => name;
 
-		public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null);
-
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
 
 		/// <summary>Destroys at the end of the frame, or after t seconds of scaled time.</summary>

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Events, UnityEngine.EventSystems and the UnityEngine.UI components the
-// game uses: events, pointer-down, Text, Image, Slider, Button and Toggle.
+// Stand-in for UnityEngine.Events, UnityEngine.EventSystems, the UnityEngine.UI components the game
+// uses (Text, Image, Slider, Button, Toggle) and TextMesh Pro's TextMeshProUGUI.
 using System;
 
 namespace UnityEngine.Events
