@@ -47,6 +47,9 @@ namespace Tests
 			Assert.True(Game.IsGameStarted);
 			Run("background", "foreground");
 			Assert.Equal(new[] { "focus_lost st1=gameplay", "resume st1=launch value=1" }, Events.Skip(Events.Count - 2));
+			Run("show CurrencyBonusButton", "click RestartButton");
+			Assert.Contains(Events, e => e.StartsWith("reward_shown") && e.EndsWith("value=0"));
+			Assert.Contains(Events, e => e.StartsWith("game_exited") && e.EndsWith("value=0"));
 		}
 
 		[Fact]

@@ -94,8 +94,11 @@ namespace Tests
 			Land();
 			Assert.Equal(1, Sounds("highscore"));
 			Assert.NotNull(Find("NewHighscore(Clone)"));
-			Assert.NotNull(Find("NewHighscoreText(Clone)"));
-			Host.Run(0.1f);
+			Transform text = Find("NewHighscoreText(Clone)");
+			Host.Run(0.3f);
+			Assert.Equal(1, text.localScale.x, 2);
+			Assert.True(text.localPosition.y > 0.5f);
+			Host.Run(0.5f);
 			Assert.Null(Find("NewHighscoreText(Clone)"));
 		}
 
@@ -191,6 +194,7 @@ namespace Tests
 			CompleteLevel();
 			Run("click NextLevelButton");
 			Assert.Equal(1, Sounds("tap"));
+			Assert.False(Find("LevelCompletedView").gameObject.activeSelf);
 			Assert.True(Find("Map").gameObject.activeSelf);
 			Assert.Equal(4, Find("MapBase").childCount);
 			Assert.Null(Find("Tower(Clone)"));

@@ -44,6 +44,7 @@ namespace CalsaLio.API
 
 		public void StartGame()
 		{
+			score.CurrentScore = 0;
 			gameStart.Dispatch();
 		}
 

@@ -253,7 +253,7 @@ namespace TowerBloxx.Scripts.Gameplay
                 var highscoreEffect = Instantiate(newHighscorePrefab, block.transform);
                 highscoreEffect.transform.DOLocalMoveY(-5f, 0f);
                 var camera = GameObject.FindGameObjectWithTag("MainCamera");
-                Instantiate(newHighscoreText, camera.transform);
+                Instantiate(newHighscoreText, camera.transform).GetComponent<TextAnimator>().Play();
                 HSingleton<AudioController>.Instance.PlaySound(SoundType.Highscore);
             }
         }
