@@ -150,18 +150,21 @@ namespace Tests
 		public void ContinuingRebuildsTheTowerAndPlayGoesOn()
 		{
 			Load();
-			Land(2);
+			Transform left = Find("StabilizerLeft");
+			Land();
 			Miss();
 			Assert.True(Find("ContinueWindow").gameObject.activeSelf);
-			Run("click ContinueButton");
+			Run("wait 1", "click ContinueButton");
 			Assert.False(Find("ContinueWindow").gameObject.activeSelf);
 			Assert.False(Game.IsGameOver);
 			Assert.Equal(1, TowerBlocks);
 			Assert.NotNull(Find("RebirthBlock(Clone)"));
+			Host.Run(0.5f);
+			Assert.Equal(-2.8125f, left.position.x, 2);
 			Assert.True(Host.RunUntil(() => HookBlock?.State == Block.BlockState.Idle, 2));
 			Land();
 			Assert.False(Game.IsGameContinued);
-			Assert.Equal(3, Score.Instance.CurrentScore);
+			Assert.Equal(2, Score.Instance.CurrentScore);
 			Miss();
 		}
 
@@ -238,17 +241,6 @@ namespace Tests
 			Assert.Equal(1, Sounds("stabilizer_hit"));
 			Assert.NotNull(left.parent.GetComponent<Block>());
 			Assert.Equal(-2.8125f, Find("StabilizerLeft(Clone)").position.x, 2);
-		}
-
-		[Fact]
-		public void ContinuingResetsTheArms()
-		{
-			Load();
-			Transform left = Find("StabilizerLeft");
-			Land();
-			Miss();
-			Run("wait 1", "click ContinueButton", "wait 0.5");
-			Assert.Equal(-2.8125f, left.position.x, 2);
 		}
 
 		[Fact]

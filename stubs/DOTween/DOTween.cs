@@ -32,7 +32,6 @@ namespace DG.Tweening
 
 	public enum LoopType
 	{
-		Restart,
 		Yoyo
 	}
 
@@ -47,8 +46,8 @@ namespace DG.Tweening
 		public TweenCallback onComplete;
 		internal float duration, delay, elapsed;
 		internal Ease ease = Ease.OutQuad;
+		/// <summary>1, or -1 for an endless yoyo.</summary>
 		internal int loops = 1;
-		internal LoopType loopType;
 		internal UnityEngine.Object target;
 		internal Action startup;
 		internal Action<float> apply;
@@ -70,16 +69,16 @@ namespace DG.Tweening
 				startup?.Invoke();
 			}
 			float t = duration <= 0 ? 1 : (elapsed - delay) / duration;
-			if (loops >= 0 && t >= loops)
+			if (loops == 1 && t >= 1)
 			{
-				apply?.Invoke(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : 1);
+				apply?.Invoke(1);
 				complete = true;
 				onComplete?.Invoke();
 				return true;
 			}
 			int cycle = (int)t;
 			float fraction = t - cycle;
-			apply?.Invoke(Evaluate(ease, loopType == LoopType.Yoyo && cycle % 2 == 1 ? 1 - fraction : fraction));
+			apply?.Invoke(Evaluate(ease, cycle % 2 == 1 ? 1 - fraction : fraction));
 			return false;
 		}
 
@@ -225,7 +224,6 @@ namespace DG.Tweening
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
 		{
 			t.loops = loops;
-			t.loopType = loopType;
 			return t;
 		}
 

@@ -1,5 +1,5 @@
-// Stand-in for StrangeIoC: [Inject], signals, an injection binder whose bindings are singletons,
-// a mediation binder, and View/Mediator/ContextView. Only what the SDK's context and views use.
+// Stand-in for StrangeIoC: [Inject], signals, an injection binder (a new instance at each injection
+// unless bound ToSingleton or ToValue), a mediation binder, and View/Mediator/ContextView. Only what the SDK's context and views use.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +24,6 @@ namespace strange.extensions.signal.impl
 	{
 		Action listeners;
 		public void AddListener(Action callback) => listeners += callback;
-		public void RemoveListener(Action callback) => listeners -= callback;
 		public void Dispatch() => listeners?.Invoke();
 	}
 
@@ -32,7 +31,6 @@ namespace strange.extensions.signal.impl
 	{
 		Action<T> listeners;
 		public void AddListener(Action<T> callback) => listeners += callback;
-		public void RemoveListener(Action<T> callback) => listeners -= callback;
 		public void Dispatch(T value) => listeners?.Invoke(value);
 	}
 }
@@ -43,6 +41,7 @@ namespace strange.extensions.injector.impl
 	{
 		internal Type concrete;
 		internal object value;
+		internal bool singleton;
 
 		public Binding To<T>()
 		{
@@ -55,6 +54,12 @@ namespace strange.extensions.injector.impl
 			value = o;
 			return this;
 		}
+
+		public Binding ToSingleton()
+		{
+			singleton = true;
+			return this;
+		}
 	}
 
 	public class InjectionBinder
@@ -65,17 +70,18 @@ namespace strange.extensions.injector.impl
 
 		public T GetInstance<T>() => (T)GetInstance(typeof(T));
 
-		/// <summary>The bound value, created and injected on first use.</summary>
+		/// <summary>The bound value; else a new injected instance, kept on first use for a singleton.</summary>
 		public object GetInstance(Type type)
 		{
 			if (!bindings.TryGetValue(type, out Binding binding))
 				throw new InvalidOperationException("Nothing is bound to " + type.Name);
-			if (binding.value == null)
-			{
-				binding.value = Activator.CreateInstance(binding.concrete, true);
-				Inject(binding.value);
-			}
-			return binding.value;
+			if (binding.value != null)
+				return binding.value;
+			object instance = Activator.CreateInstance(binding.concrete, true);
+			if (binding.singleton)
+				binding.value = instance;
+			Inject(instance);
+			return instance;
 		}
 
 		/// <summary>Fills the object's [Inject] fields, base classes included, then runs its [PostConstruct] methods.</summary>

@@ -75,10 +75,10 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip) => Host.Print("sound: " + clip?.name);
 	}
 
-	/// <summary>Plays on awake, emits for its duration (or until stopped when looping), then its particles fade within their lifetime.</summary>
+	/// <summary>Plays on awake, emits for a second (or until stopped when looping), then its particles fade within half a second.</summary>
 	public class ParticleSystem : Component
 	{
-		public float duration = 1, lifetime = 0.5f;
+		const float duration = 1, lifetime = 0.5f;
 		public bool loop;
 		[NonSerialized]
 		float startTime = Time.time, stopTime = float.MaxValue;
@@ -105,13 +105,11 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		/// <summary>The stand-in's length of the current state, set by the scene.</summary>
-		public float stateLength = 1;
 		[NonSerialized]
 		readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
 
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { length = stateLength };
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { length = 1 };
 	}
 }

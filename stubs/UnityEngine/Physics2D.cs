@@ -9,7 +9,6 @@ namespace UnityEngine
 	public enum RigidbodyType2D
 	{
 		Dynamic,
-		Kinematic,
 		Static
 	}
 
@@ -18,7 +17,6 @@ namespace UnityEngine
 		public RigidbodyType2D bodyType;
 		public bool simulated = true;
 		public Vector2 velocity;
-		public float gravityScale = 1;
 
 		public Vector2 position
 		{
@@ -26,16 +24,17 @@ namespace UnityEngine
 			set => transform.position = new Vector3(value.x, value.y, transform.position.z);
 		}
 
+		/// <summary>The signed angle, in (-180, 180].</summary>
 		public float rotation
 		{
-			get => transform.eulerAngles.z;
+			get => transform.eulerAngles.z > 180 ? transform.eulerAngles.z - 360 : transform.eulerAngles.z;
 			set => transform.eulerAngles = new Vector3(0, 0, value);
 		}
 
 		internal bool IsFalling => bodyType == RigidbodyType2D.Dynamic && simulated && this && gameObject.activeInHierarchy;
 	}
 
-	public class Collider2D : Behaviour
+	public abstract class Collider2D : Behaviour
 	{
 		public bool isTrigger;
 		public Vector2 offset;
@@ -54,7 +53,7 @@ namespace UnityEngine
 			}
 		}
 
-		public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
+		public abstract Bounds bounds { get; }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -81,7 +80,7 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		public static Vector2 gravity = new Vector2(0, -9.81f);
+		static readonly Vector2 gravity = new Vector2(0, -9.81f);
 		const float Contact = 0.01f;
 		internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
@@ -114,7 +113,7 @@ namespace UnityEngine
 		/// <summary>Moves a body by its velocity; it lands on the highest solid top it would pass.</summary>
 		static void Fall(Rigidbody2D body, List<Collider2D> colliders, float dt)
 		{
-			body.velocity += gravity * body.gravityScale * dt;
+			body.velocity += gravity * dt;
 			float dy = body.velocity.y * dt;
 			var own = colliders.Where(c => c.attachedRigidbody == body && !c.isTrigger).ToList();
 			float? landing = null;

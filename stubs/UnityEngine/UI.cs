@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 	{
 		UnityAction listeners;
 		public void AddListener(UnityAction call) => listeners += call;
-		public void RemoveListener(UnityAction call) => listeners -= call;
 		public void Invoke() => listeners?.Invoke();
 	}
 
@@ -20,7 +19,6 @@ namespace UnityEngine.Events
 	{
 		UnityAction<T0> listeners;
 		public void AddListener(UnityAction<T0> call) => listeners += call;
-		public void RemoveListener(UnityAction<T0> call) => listeners -= call;
 		public void Invoke(T0 arg0) => listeners?.Invoke(arg0);
 	}
 }
@@ -44,7 +42,6 @@ namespace UnityEngine.UI
 	public class Text : Behaviour
 	{
 		public string text = string.Empty;
-		public Color color = Color.black;
 	}
 
 	public class Image : Behaviour

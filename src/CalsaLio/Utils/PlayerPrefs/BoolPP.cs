@@ -6,17 +6,15 @@ namespace CalsaLio.Utils.PlayerPrefs
 	public class BoolPP
 	{
 		private readonly string key;
-		private readonly bool defaultValue;
 
-		public BoolPP(string key, bool defaultValue = false)
+		public BoolPP(string key)
 		{
 			this.key = key;
-			this.defaultValue = defaultValue;
 		}
 
 		public bool Value
 		{
-			get => UnityEngine.PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0;
+			get => UnityEngine.PlayerPrefs.GetInt(key) != 0;
 			set => UnityEngine.PlayerPrefs.SetInt(key, value ? 1 : 0);
 		}
 
