@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using CalsaLio.API;
 using TowerBloxx.Scripts.Controllers;
@@ -19,12 +20,15 @@ namespace Example
 	{
 		public static void Main(string[] args)
 		{
+			Host.PrefsFile = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "TowerGame", "prefs.json");
 			Scene.Load(args.Contains("--levels"));
 			Console.WriteLine("Tower game loaded. Commands: tap, aim, wait S, click NAME, show NAME, close NAME, background, foreground, dev NAME, chromakey on|off, status, quit");
 			string line;
 			while ((line = Console.ReadLine()) != null && Run(line.Trim()))
 			{
 			}
+			if (line == null)
+				Run("quit");
 		}
 
 		/// <summary>

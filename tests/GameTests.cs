@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using CalsaLio.Analytics.Models;
 using CalsaLio.API;
@@ -176,6 +177,35 @@ namespace Tests
 			Assert.True(Host.RunUntil(() => HookBlock != null && HookBlock.CompareTag("Roof"), 2));
 			Land();
 			Host.Run(2);
+		}
+
+		[Fact]
+		public void SavesAreBackAfterTheAppQuits()
+		{
+			Host.PrefsFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			try
+			{
+				CompleteLevel();
+				Run("quit");
+				Load();
+				Assert.Equal(2, HApi.Gameplay.GetCustomSave<CustomSave>().CurrentLevelIndex);
+				Assert.Equal(4, HApi.Gameplay.GetBestScore());
+				Land(10);
+				Miss();
+				Assert.Contains("hscore_10 st1=gameplay", Events);
+				Run("quit");
+				Load();
+				Assert.Equal(10, HApi.Gameplay.GetBestScore());
+				Assert.Equal(1, HApi.Utils.GetGamesPlayedCount());
+				Land(11);
+				Miss();
+				Assert.DoesNotContain("hscore_10 st1=gameplay", Events);
+			}
+			finally
+			{
+				File.Delete(Host.PrefsFile);
+				Host.PrefsFile = null;
+			}
 		}
 
 		[Fact]

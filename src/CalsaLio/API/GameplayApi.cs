@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using CalsaLio.Core.Signals;
 using CalsaLio.GameplayUI.Continue;
 using CalsaLio.Score;
@@ -24,7 +23,6 @@ namespace CalsaLio.API
 		[Inject] private ContinueWindow continueWindow;
 		[Inject] private AudioSource audioSource;
 
-		private readonly Dictionary<Type, object> saves = new Dictionary<Type, object>();
 		private Action onContinue;
 
 		/// <summary>
@@ -87,21 +85,27 @@ namespace CalsaLio.API
 		}
 
 		/// <summary>
-		/// The save last set for T, kept across scene loads; a new one before any.
+		/// The save last set for T, kept in PlayerPrefs across sessions; a new one before any.
 		/// </summary>
 		public T GetCustomSave<T>() where T : new()
 		{
-			return saves.TryGetValue(typeof(T), out object save) ? (T)save : new T();
+			string json = PlayerPrefs.GetString(CustomSaveKey<T>());
+			return json == "" ? new T() : JsonUtility.FromJson<T>(json);
 		}
 
 		public void SetCustomSave<T>(T save)
 		{
-			saves[typeof(T)] = save;
+			PlayerPrefs.SetString(CustomSaveKey<T>(), JsonUtility.ToJson(save));
 		}
 
 		public void PlaySfx(AudioClip clip)
 		{
 			audioSource.PlayOneShot(clip);
+		}
+
+		private static string CustomSaveKey<T>()
+		{
+			return "CalsaLio.CustomSave." + typeof(T).Name;
 		}
 
 		private void KeepBestScore()
