@@ -2,7 +2,6 @@
 // SpriteRenderer, AudioClip, AudioSource, ParticleSystem, Animator, ScriptableObject and the
 // serialization attributes.
 using System;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -30,8 +29,7 @@ namespace UnityEngine
 		public Color backgroundColor;
 
 		/// <summary>The active camera tagged MainCamera.</summary>
-		public static Camera main => Engine.Objects.Where(o => o.tag == "MainCamera" && o.activeInHierarchy)
-			.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c);
+		public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 
 		/// <summary>Orthographic: screen pixels to world units around the camera's position.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 screen)
