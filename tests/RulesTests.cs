@@ -2,6 +2,7 @@ using System.Linq;
 using CalsaLio.API;
 using TowerBloxx.Scripts.Config;
 using TowerBloxx.Scripts.Controllers;
+using TowerBloxx.Scripts.Gameplay;
 using TowerBloxx.Scripts.Utils;
 using Xunit;
 
@@ -54,6 +55,8 @@ namespace Tests
 		{
 			Load();
 			Assert.Equal(new[] { 0f, 2f, 3f, 5f, 12f }, new[] { 0, 2, 3, 5, 12 }.Select(score => Score.Instance.GetPositionForScore(score, 0)));
+			Tower tower = UnityEngine.GameObject.FindGameObjectWithTag("BaseBlock").GetComponent<Tower>();
+			Assert.Equal(tower.transform.position.y + 3f, tower.GetPositionForScore(3));
 		}
 
 		[Fact]

@@ -1,7 +1,8 @@
 // Stand-in for DOTween (DG.Tweening): tweens advance on the engine's frames in scaled time, driven
 // by a hidden behaviour as DOTween's own component does. The start value is read when a tween
-// starts (after its delay), the end value is set exactly at its end, then onComplete runs. A tween
-// whose target is destroyed stops, as in safe mode.
+// starts (after its delay), the end value is set exactly at its end, then onComplete runs, and the
+// tween is killed unless SetAutoKill(false) keeps it. A tween whose target is destroyed stops, as in
+// safe mode.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,7 +52,7 @@ namespace DG.Tweening
 		internal UnityEngine.Object target;
 		internal Action startup;
 		internal Action<float> apply;
-		internal bool started, complete, killed;
+		internal bool started, complete, killed, autoKill = true;
 
 		/// <summary>Moves the tween to a time since its creation; returns whether it has ended.</summary>
 		internal virtual bool Goto(float time)
@@ -175,7 +176,10 @@ namespace DG.Tweening
 			foreach (Tween tween in active.ToList())
 			{
 				if (tween.Goto(tween.elapsed + dt))
+				{
+					tween.killed |= tween.autoKill;
 					active.Remove(tween);
+				}
 			}
 		}
 
@@ -227,6 +231,12 @@ namespace DG.Tweening
 			return t;
 		}
 
+		public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween
+		{
+			t.autoKill = autoKill;
+			return t;
+		}
+
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
 			t.onComplete = action;
@@ -239,7 +249,14 @@ namespace DG.Tweening
 
 		public static T Play<T>(this T t) where T : Tween => t;
 
-		public static bool IsComplete(this Tween t) => t.complete;
+		/// <summary>False once the tween is killed, as DOTween's safe mode answers.</summary>
+		public static bool IsComplete(this Tween t) => t.complete && !t.killed;
+
+		public static void Kill(this Tween t)
+		{
+			t.killed = true;
+			DOTween.active.Remove(t);
+		}
 	}
 
 	public static class ShortcutExtensions

@@ -212,7 +212,7 @@ namespace TowerBloxx.Scripts.Gameplay
                     position += number * stage.BlockPrefab.GetComponent<BoxCollider2D>().size.y;
                     break;
                 }
-                else if (blocksNumber < score)
+                else if (blocksNumber <= score)
                 {
                     var stage = LevelController.Instance.StageData[i];
                     position += blocksInStage * stage.BlockPrefab.GetComponent<BoxCollider2D>().size.y;

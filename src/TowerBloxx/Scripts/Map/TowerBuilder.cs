@@ -70,8 +70,8 @@ namespace TowerBloxx.Scripts.Map
                 }
 
                 // Index 0 and the last recorded offset are never applied. Only offsets smaller
-                // than half the block width shift a block sideways.
-                if (offsets != null && i.IsInRange(1, offsets.Count-1) && offsets[i] < stage.BlockSprite.bounds.size.x / 2)
+                // than half the block width, left or right, shift a block sideways.
+                if (offsets != null && i.IsInRange(1, offsets.Count-1) && Mathf.Abs(offsets[i]) < stage.BlockSprite.bounds.size.x / 2)
                 {
                     newBlock.transform.DOLocalMoveX(offsets[i], 0);
                 }

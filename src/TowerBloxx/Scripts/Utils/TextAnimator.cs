@@ -9,7 +9,7 @@ namespace TowerBloxx.Scripts.Utils
 
 		private void Awake()
 		{
-			sequence = DOTween.Sequence();
+			sequence = DOTween.Sequence().SetAutoKill(false);
 		}
 
 		public void Play()
@@ -29,6 +29,7 @@ namespace TowerBloxx.Scripts.Utils
 		{
 			if (sequence.IsComplete())
 			{
+				sequence.Kill();
 				Destroy(gameObject);
 			}
 		}
