@@ -88,7 +88,7 @@ namespace TowerBloxx.Scripts.Controllers
 
 			// The shake starts after 0.1 s when fewer than 3 blocks are scored this level,
 			// otherwise after 0.7 s.
-			float a = Score.Instance.CurrentLevelScore < 3 ? 0.1f : 0.7f;
+			float shakeDelay = Score.Instance.CurrentLevelScore < 3 ? 0.1f : 0.7f;
 
 
 			GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
@@ -96,7 +96,7 @@ namespace TowerBloxx.Scripts.Controllers
 			                                 1,
 			                                 10,
 			                                 90)
-			      .SetDelay(a);
+			      .SetDelay(shakeDelay);
 
 
 			GameEvents.OnGameOver?.Invoke();

@@ -110,11 +110,11 @@ namespace TowerBloxx.Scripts.Controllers
 			return StageData[StageData.Length - 1];
 		}
 
-		public StageSettings GetSettingsForStage(int levelId)
+		public StageSettings GetSettingsForStage(int stageId)
 		{
-			if (levelId.IsInRange(0, Config.Stages.Length - 1))
+			if (stageId.IsInRange(0, Config.Stages.Length - 1))
 			{
-				return Config.Stages[levelId];
+				return Config.Stages[stageId];
 			}
 
 			return Config.Stages[Config.Stages.Length - 1];

@@ -91,28 +91,28 @@ namespace TowerBloxx.Scripts.Gameplay
 
                 float x = 0f;
 
-                var boxCollider = block.GetComponent<BoxCollider2D>();
+                var blockCollider = block.GetComponent<BoxCollider2D>();
 
                 // The world x sign picks the side: the left arm aims at the block's left edge, the
                 // right arm at its right edge.
                 if (transform.position.x < 0)
                 {
-                     x = boxCollider.bounds.min.x;
+                     x = blockCollider.bounds.min.x;
 
                 }
                 else
                 {
-                    x = boxCollider.bounds.max.x;
+                    x = blockCollider.bounds.max.x;
                 }
 
                 // Moves a fraction step/threshold of the way in, e.g. StartPosition -4, edge -1,
                 // threshold 3, step 1 gives -3.
                 transform.DOMoveX(Mathf.Lerp(StartPosition, x, (float)step / threshold), 0.5f).SetEase(Ease.InQuart);
-                transform.DOMoveY(block.transform.position.y + boxCollider.offset.y + 0.1f, 0.4f);
+                transform.DOMoveY(block.transform.position.y + blockCollider.offset.y + 0.1f, 0.4f);
 
                 if (step == threshold)
                 {
-                    this.boxCollider.enabled = true;
+                    boxCollider.enabled = true;
                 }
             }
             else if (!isActive)

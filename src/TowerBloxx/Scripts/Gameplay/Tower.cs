@@ -100,15 +100,15 @@ namespace TowerBloxx.Scripts.Gameplay
             block.transform.parent = transform;
             blocks.Add(block.GetComponent<Rigidbody2D>());
 
-            var bloc = block.GetComponent<Block>();
-            ShowBlockEffects(bloc);
+            var blockComponent = block.GetComponent<Block>();
+            ShowBlockEffects(blockComponent);
 
             if (GameEvents.OnBlockFall != null)
-                GameEvents.OnBlockFall(bloc);
+                GameEvents.OnBlockFall(blockComponent);
 
             // Add block to map Line
             if (TowerBuilder.Instance)
-                TowerBuilder.Instance.AddOffset(bloc);
+                TowerBuilder.Instance.AddOffset(blockComponent);
 
             Score.Instance.Add();
 
@@ -159,10 +159,10 @@ namespace TowerBloxx.Scripts.Gameplay
 
             // Re-initialised only when the addon count changes, so stages sharing a count keep the
             // same random state.
-            var blocksNumber = stage.BlockPrefab.GetComponent<Block>().Addons.Length;
-            if (blocksNumber != UniqueRandom.Size())
+            var addonsNumber = stage.BlockPrefab.GetComponent<Block>().Addons.Length;
+            if (addonsNumber != UniqueRandom.Size())
             {
-                UniqueRandom.Initialize(blocksNumber);
+                UniqueRandom.Initialize(addonsNumber);
             }
         }
 

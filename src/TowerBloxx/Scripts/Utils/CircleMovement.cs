@@ -10,14 +10,14 @@ namespace TowerBloxx.Scripts.Utils
 		
 		void Update()
 		{
-			var config = LevelController.Instance.GetSettingsForCurrentStage();
+			var settings = LevelController.Instance.GetSettingsForCurrentStage();
 			
 			// The angle grows without bound. Sin and Cos wrap it, so the hook keeps circling at
 			// the current stage's speed.
-			angle += config.HookMovementSpeed * Time.deltaTime;
+			angle += settings.HookMovementSpeed * Time.deltaTime;
 			
 			// Angle 0 places the hook straight above the centre, at (0, radius).
-			Vector2 movement = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle)) * config.HookMovementRadius;
+			Vector2 movement = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle)) * settings.HookMovementRadius;
 
 			transform.DOLocalMove(movement, 0);
 		}

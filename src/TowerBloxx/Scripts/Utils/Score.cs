@@ -140,17 +140,17 @@ namespace TowerBloxx.Scripts.Utils
 					
 					int difference = Mathf.Abs(score - totalBlocks);
 
-					var config = LevelController.Instance.StageData[i];
+					var stage = LevelController.Instance.StageData[i];
 			
-					position += difference * config.BlockPrefab.GetComponent<BoxCollider2D>().size.y;
+					position += difference * stage.BlockPrefab.GetComponent<BoxCollider2D>().size.y;
                     
 					break;
 				}
 				else if (totalBlocks <= score)
 				{
-					var config = LevelController.Instance.StageData[i];
+					var stage = LevelController.Instance.StageData[i];
 							
-					position += blocksInStage * config.BlockPrefab.GetComponent<BoxCollider2D>().size.y;
+					position += blocksInStage * stage.BlockPrefab.GetComponent<BoxCollider2D>().size.y;
 				}
 			}
 			

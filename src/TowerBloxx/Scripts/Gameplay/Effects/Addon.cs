@@ -8,17 +8,17 @@ namespace TowerBloxx.Scripts.Gameplay.Effects
 	/// </summary>
 	public class Addon : MonoBehaviour
 	{
-		Vector3 orginalScale;
+		Vector3 originalScale;
 		[SerializeField]
 		float showDuration = 0.2f;
 
 		void Start()
 		{
 			// Keeps the authored scale as the target of the grow animation.
-			orginalScale = transform.localScale;
+			originalScale = transform.localScale;
 			transform.localScale = Vector3.zero;
 
-			transform.DOScale(orginalScale, showDuration).SetDelay(0.2f);
+			transform.DOScale(originalScale, showDuration).SetDelay(0.2f);
 		}
 	}
 }
