@@ -43,7 +43,7 @@ namespace TowerBloxx.Scripts.Gameplay
 		{
 			transform.localScale = Vector3.zero;
 			// A block can be released only after its 0.2 s appear animation ends in Idle.
-			transform.DOScale(new Vector3(1f, 1f, 1f), 0.2f).onComplete += () => { State = BlockState.Idle; };
+			transform.DOScale(Vector3.one, 0.2f).onComplete += () => { State = BlockState.Idle; };
 
 			if (!TowerObject)
 			{

@@ -61,7 +61,7 @@ namespace TowerBloxx.Scripts.Gameplay
         {
             // Re-anchors to the screen edge when the visible edge has moved past StartPosition,
             // but only while the arm is fully retracted.
-            if ((StartPosition < 0 && Camera.main.ScreenToWorldPoint(new Vector3(0,0,0)).x < StartPosition)
+            if ((StartPosition < 0 && Camera.main.ScreenToWorldPoint(Vector3.zero).x < StartPosition)
                 || (StartPosition > 0 && Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x > StartPosition))
             {
                 // Fix stabilizer position if needed
@@ -151,7 +151,7 @@ namespace TowerBloxx.Scripts.Gameplay
             switch (stabilizerType)
             {
                 case Type.Left:
-                    StartPosition = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0)).x;
+                    StartPosition = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
                     break;
                 case Type.Right:
                     StartPosition = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;

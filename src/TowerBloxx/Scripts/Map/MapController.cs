@@ -134,7 +134,7 @@ namespace TowerBloxx.Scripts.Map
 
         private void DisableMap()
         {
-            planet.transform.DORotate(new Vector3(), 0);
+            planet.transform.DORotate(Vector3.zero, 0);
             gameObject.SetActive(false);
         }
     }

@@ -15,7 +15,7 @@ namespace TowerBloxx.Scripts.Utils
 		public void Play()
 		{
 			sequence
-				.Append(transform.DOScale(new Vector3(1,1,1), 0.2f))
+				.Append(transform.DOScale(Vector3.one, 0.2f))
 				.Join(transform.DOLocalMoveY(1.5f,0.6f))
 				.Append(transform.DOScale(Vector3.zero, 0.1f));
 			

@@ -15,7 +15,7 @@ namespace TowerBloxx.Scripts.Gameplay.Effects
 			sequence = DOTween.Sequence();
 
 			// Starts at the local origin, rises 4 units, then shrinks to zero.
-			sequence.Append(transform.DOLocalMove(new Vector3(0, 0, 0), 0))
+			sequence.Append(transform.DOLocalMove(Vector3.zero, 0))
 			        .Join(transform.DOLocalMoveY(4f, 0.6f).SetEase(Ease.OutElastic))
 			        .Append(transform.DOScale(Vector3.zero, 0.1f));
 		}
