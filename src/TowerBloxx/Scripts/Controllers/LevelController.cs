@@ -214,8 +214,7 @@ namespace TowerBloxx.Scripts.Controllers
 		/// </summary>
 		private int GetAdditionalBlocksNumberInLevel(int index)
 		{
-			int value = 0;
-			value = index - Config.StagesPerLevel.Length;
+			int value = index - Config.StagesPerLevel.Length;
 			value *= Config.InfiniteStageModifier;
 
 			if (value < 0) value = 0;
